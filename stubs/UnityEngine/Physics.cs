@@ -98,7 +98,7 @@ namespace UnityEngine
 		public float breakForce = Mathf.Infinity, breakTorque = Mathf.Infinity;
 		public Vector3 axis = Vector3.right;
 		Rigidbody _connectedBody;
-		[NonSerialized] internal Vector3 offset;
+		internal Vector3 offset;
 		public Rigidbody connectedBody
 		{
 			get { return _connectedBody; }
