@@ -87,6 +87,14 @@ public static class Scenes
 		return list;
 	}
 
+	/// <summary>A renderer whose material shows a placeholder texture.</summary>
+	static Renderer renderer(GameObject go, string texture)
+	{
+		Renderer renderer = go.AddComponent<Renderer>();
+		renderer.sharedMaterial = new Material { name = texture, mainTexture = new Texture2D(64, 64) { name = texture } };
+		return renderer;
+	}
+
 	static GameObject prefab(GameObject go)
 	{
 		Host.MarkPrefab(go);
@@ -247,7 +255,7 @@ public static class Scenes
 		GameObject backdrop = new GameObject("BackgroundParallex");
 		backdrop.transform.position = new Vector3(0, 0, 20);
 		add<BackgroundParallex>(backdrop);
-		child(backdrop, "Hills", Vector3.zero).AddComponent<Renderer>();
+		renderer(child(backdrop, "Hills", Vector3.zero), "hills");
 		add<DiggingUI>(new GameObject("DiggingUI"));
 		add<Test>(new GameObject("Test"));
 		return round;
@@ -290,9 +298,9 @@ public static class Scenes
 		GameObject root = prefab(new GameObject(type));
 		Rigidbody body = add<Rigidbody>(root);
 		add<SphereCollider>(root).radius = 1;
-		Renderer jersey = root.AddComponent<Renderer>();
+		Renderer jersey = renderer(root, "jersey");
 		PlayerController controller = add<PlayerController>(root);
-		controller.ropeMaterial = new Material { name = "rope" };
+		controller.ropeMaterial = new Material { name = "rope", mainTexture = new Texture2D(8, 8) { name = "rope" } };
 		controller.ropeConnectEffect = effect("RopeConnectEffect", 0.5f);
 		controller.jerseyPieces = new[] { jersey };
 		add<Bloodsploder>(root).bloodsplosion = effect("Bloodsplosion", 1);
@@ -312,6 +320,7 @@ public static class Scenes
 			GameObject limb = child(root, limbs[i], places[i]);
 			add<Rigidbody>(limb);
 			add<BoxCollider>(limb).size = Vector3.one * 0.8f;
+			renderer(limb, limbs[i]);
 			FixedJoint joint = limb.AddComponent<FixedJoint>();
 			joint.breakForce = 500;
 			joint.connectedBody = body;
@@ -329,7 +338,7 @@ public static class Scenes
 		PlayerCamera playerCamera = add<PlayerCamera>(cameraObject);
 		playerCamera.minOrthographicsSize = 8;
 		playerCamera.arrowPrefab = prefab(new GameObject("Arrow"));
-		child(playerCamera.arrowPrefab, "ArrowHead", Vector3.zero).AddComponent<Renderer>();
+		renderer(child(playerCamera.arrowPrefab, "ArrowHead", Vector3.zero), "arrow");
 		add<PlayerInGameUI>(cameraObject);
 		add<ReleasedPlayerChild>(cameraObject);
 		controller.playerCamera = playerCamera;
