@@ -513,6 +513,7 @@ public class RoundManager : MonoBehaviour {
 					//if we failed on time end... do that
 					if(failAtEndTimer)
 					{
+						timeIsRunning = false;
 						SoundManager.instance.playAudio(SoundManager.SoundTypes.fail);
 						UIBase.getUIType<PopupText>().callIn(PopupData.create("You Fail!", new Color(1f, 0.8745098f, 0f), 0.8f, restart));
 					}else{

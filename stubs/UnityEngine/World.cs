@@ -102,8 +102,13 @@ namespace UnityEngine
 		{
 			frameCount++;
 			Time.advance();
-			foreach (MonoBehaviour b in behaviours())
-				if (!b.started && b.isActiveAndEnabled) { b.started = true; invoke(b, "Start", null); }
+			// Objects made by a Start are started in the same pass.
+			for (bool any = true; any;)
+			{
+				any = false;
+				foreach (MonoBehaviour b in behaviours())
+					if (!b.started && b.isActiveAndEnabled) { any = b.started = true; invoke(b, "Start", null); }
+			}
 			fixedAccumulator += Time.deltaTime;
 			while (fixedAccumulator >= Time.fixedDeltaTime)
 			{

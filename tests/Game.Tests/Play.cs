@@ -37,11 +37,47 @@ public static class Play
 
 	public static bool Shows(string textOrTexture) { return Find(textOrTexture) != null; }
 
+	/// <summary>Runs frames until the text or texture shows, for at most the given seconds.</summary>
+	public static bool WaitFor(string textOrTexture, float seconds)
+	{
+		for (float t = 0; t < seconds && !Shows(textOrTexture); t += 1 / 60f) Host.Frame();
+		return Shows(textOrTexture);
+	}
+
 	/// <summary>Taps the middle of what shows this text or texture.</summary>
 	public static void Tap(string textOrTexture)
 	{
 		GUI.Drawn drawn = Find(textOrTexture);
 		Assert.True(drawn != null, textOrTexture + " is not on the screen");
 		Host.Tap(drawn.rect.center.x, drawn.rect.center.y);
+	}
+}
+
+public static class Levels
+{
+	/// <summary>Starts a level the way its select screen does: round data first, then the load.</summary>
+	public static void Start(string name, params PlayerTypeHolder.PlayerTypes[] playerTypes)
+	{
+		Play.Start();
+		Load(name, playerTypes);
+	}
+
+	public static void Load(string name, params PlayerTypeHolder.PlayerTypes[] playerTypes)
+	{
+		LevelData level = Scenes.Levels.Find(l => l.name == name);
+		RoundManager.customRoundData.currentLevel = level;
+		RoundManager.customRoundData.gameType = level.gameType;
+		RoundManager.customRoundData.roundTime = 60;
+		RoundManager.customRoundData.playerTypes = playerTypes.Length > 0 ? playerTypes : null;
+		Host.LoadScene(name);
+		Host.Run(0.1f);
+	}
+
+	/// <summary>Puts the ball into the goal that scores for the team.</summary>
+	public static void Score(int team)
+	{
+		foreach (GoalObject goal in GoalObject.enumerable)
+			if (goal.pointGoesTo == team) BallObject.instance.transform.position = goal.transform.position;
+		Host.Run(0.1f);
 	}
 }
