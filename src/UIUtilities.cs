@@ -111,7 +111,7 @@ public static class UIUtilities
 
 	/// <summary>
 	/// Draws the down texture while the pointer is held over the button, else the up one (a null
-	/// texture draws nothing), then the caption; true when a click ends on the button.
+	/// texture draws nothing), then the caption; true when a click on the button ends on it.
 	/// </summary>
 	static bool texturedButton(Rect rect, Texture2D up, Texture2D down, string text, bool shadowed, GUIStyle style, Vector2 textOffset)
 	{
@@ -138,9 +138,8 @@ public static class UIUtilities
 			}
 			GUI.Label(textRect, text, captionStyle);
 		}
-		if (over && current.type == EventType.MouseUp)
+		if (current != null && GUI.Button(rect, string.Empty, GUIStyle.none))
 		{
-			current.Use();
 			playButtonSound();
 			return true;
 		}

@@ -49,7 +49,9 @@ namespace UnityEngine
 			hover = other.hover;
 			active = other.active;
 		}
-		public static GUIStyle none { get { return new GUIStyle(); } }
+		static readonly GUIStyle noStyle = new GUIStyle();
+		/// <summary>Draws nothing.</summary>
+		public static GUIStyle none { get { return noStyle; } }
 	}
 
 	public class GUISkin : Object
@@ -106,15 +108,26 @@ namespace UnityEngine
 			draw("DrawTexture", position, null, image);
 		}
 		public static bool Button(Rect position, string text) { return Button(position, text, skin.button); }
-		/// <summary>True on the MouseUp inside the button, which then uses up the event.</summary>
+		/// <summary>
+		/// As in Unity: a press inside the button makes it the hot control (known by its owner and its
+		/// place among the owner's controls) and uses up the event; it is true on the MouseUp inside it.
+		/// </summary>
 		public static bool Button(Rect position, string text, GUIStyle style)
 		{
-			draw("Button", position, text, null);
+			if (style != GUIStyle.none) draw("Button", position, text, null);
+			string id = owner + "#" + ++controlCount;
 			Event e = Event.current;
-			if (e == null || e.type != EventType.MouseUp || !position.Contains(e.mousePosition)) return false;
+			if (e == null || !position.Contains(e.mousePosition)) return false;
+			if (e.type == EventType.MouseDown) { hotControl = id; e.Use(); }
+			if (e.type != EventType.MouseUp || hotControl != id) return false;
+			hotControl = null;
 			e.Use();
 			return true;
 		}
+		internal static string hotControl;
+		internal static object owner;
+		static int controlCount;
+		internal static void startOwner(object behaviour) { owner = behaviour.GetHashCode(); controlCount = 0; reset(); }
 	}
 
 	public static class GUILayout

@@ -134,13 +134,15 @@ namespace UnityEngine
 
 		static void gui(Event e)
 		{
+			bool up = e.type == EventType.MouseUp;
 			foreach (MonoBehaviour b in behaviours())
 			{
 				if (!b.isActiveAndEnabled || find(b.GetType(), "OnGUI") == null) continue;
-				GUI.reset();
+				GUI.startOwner(b);
 				Event.current = e;
 				invoke(b, "OnGUI", null);
 			}
+			if (up) GUI.hotControl = null;
 			Event.current = null;
 		}
 
