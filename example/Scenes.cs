@@ -303,6 +303,7 @@ public static class Scenes
 		controller.ropeMaterial = new Material { name = "rope", mainTexture = new Texture2D(8, 8) { name = "rope" } };
 		controller.ropeConnectEffect = effect("RopeConnectEffect", 0.5f);
 		controller.jerseyPieces = new[] { jersey };
+		controller.touchBuffer = 3;
 		add<Bloodsploder>(root).bloodsplosion = effect("Bloodsplosion", 1);
 		GameObject explosion = prefab(new GameObject("Explosion"));
 		ExploderExplosion exploder = add<ExploderExplosion>(explosion);

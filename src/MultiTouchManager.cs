@@ -173,7 +173,7 @@ public class MultiTouchManager : MonoBehaviour {
 		//break the recursion (want something to be in common with the thisTouch)
 		touches.Add(thisTouch);
 		foreach(MultiTouch mTouch in prevMultiTapTouches)
-			if(mTouch != thisTouch && !touches.Contains(mTouch) && Vector2.Distance(mTouch.touchUpPosition,thisTouch.touchUpPosition) < multiTapRadius)
+			if(mTouch != thisTouch && !touches.Contains(mTouch) && Vector2.Distance(mTouch.touchDownPosition,thisTouch.touchDownPosition) < multiTapRadius)
 				recursiveTapDetector(mTouch,touches);
 	}
 	

@@ -262,9 +262,9 @@ namespace UnityEngine
 						if (!touching.Contains(key)) messages.Add(() => { send(a, "OnTriggerEnter", b); send(b, "OnTriggerEnter", a); });
 						continue;
 					}
+					Vector3 va = ra == null ? Vector3.zero : ra.velocity, vb = rb == null ? Vector3.zero : rb.velocity;
 					Vector3 normal = separate(a, b, ra, rb);
 					if (touching.Contains(key)) continue;
-					Vector3 va = ra == null ? Vector3.zero : ra.velocity, vb = rb == null ? Vector3.zero : rb.velocity;
 					Collision ca = contact(b, va - vb, normal, ra, rb), cb = contact(a, vb - va, normal, rb, ra);
 					messages.Add(() => { send(a, "OnCollisionEnter", ca); send(b, "OnCollisionEnter", cb); });
 				}

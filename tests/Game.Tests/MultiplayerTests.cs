@@ -127,6 +127,7 @@ public class MultiplayerTests
 		foreach (string count in new[] { "3", "2", "1", "Swing!" }) Assert.True(Play.WaitFor(count, 1), count);
 
 		Levels.Score(1);
+		Assert.InRange(Vector3.Distance(BallObject.instance.transform.position, new Vector3(0, 4, 0)), 0, 0.5f);
 		Assert.True(Play.WaitFor("1 point for Blue!", 1));
 		Assert.Equal(Color.blue, Play.Find("1 point for Blue!").color);
 		Assert.Equal(1, RoundManager.instance.getTeamScore(1));
