@@ -141,7 +141,7 @@ public class PauseMenu : UIBase {
 			// Near zero rather than zero so the many divisions by timeScale here never divide by
 			// zero.
 			Time.timeScale = 0.0001f;
-		}else{
+		}else if(LoadingUI.instance.loadingUIState == LoadingUI.LoadingUIState.off){
 			MultiTouchManager.enabledMultiTouch = true;
 			if(RoundManager.instance != null){
 				RoundManager.instance.paused = false;
