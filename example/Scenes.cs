@@ -209,7 +209,7 @@ public static class Scenes
 		{
 			round.winningScore = 1;
 			round.overrridingGameTime = name == FailLevel ? 20 : 180;
-			round.failAtEndTimer = name == FailLevel;
+			round.failAtEndTimer = name == FailLevel || mode == LevelData.GameMode.tutorial;
 		}
 
 		int players = Math.Max(1, RoundManager.playerCount(mode));

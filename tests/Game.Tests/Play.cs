@@ -73,6 +73,16 @@ public static class Levels
 		Host.Run(0.1f);
 	}
 
+	/// <summary>Starts a lesson the way the main menu does.</summary>
+	public static void Tutorial(string name)
+	{
+		Play.Start();
+		RoundManager.customRoundData.gameType = LevelData.GameMode.tutorial;
+		RoundManager.customRoundData.currentLevel = null;
+		Host.LoadScene(name);
+		Host.Run(0.1f);
+	}
+
 	/// <summary>Puts the ball into the goal that scores for the team.</summary>
 	public static void Score(int team)
 	{
