@@ -55,7 +55,7 @@ public static class Scenes
 		Host.AddScene("TempLevelSelect", () => add<TempLevelSelect>(new GameObject("TempLevelSelect")));
 	}
 
-	/// <summary>Adds a component and fills what the inspector would: placeholder textures and fonts, empty arrays, lists and strings.</summary>
+	/// <summary>Adds a component and fills what the inspector would: placeholder textures and fonts, empty arrays, lists, strings and styles.</summary>
 	public static T add<T>(GameObject go) where T : Component
 	{
 		T c = go.AddComponent<T>();
@@ -66,6 +66,7 @@ public static class Scenes
 				if (f.FieldType.IsAssignableFrom(typeof(Texture2D))) f.SetValue(c, new Texture2D(64, 64) { name = f.Name });
 				else if (f.FieldType == typeof(Font)) f.SetValue(c, new Font { name = f.Name });
 				else if (f.FieldType == typeof(string)) f.SetValue(c, string.Empty);
+				else if (f.FieldType == typeof(GUIStyle)) f.SetValue(c, new GUIStyle());
 				else if (f.FieldType.IsArray) f.SetValue(c, Array.CreateInstance(f.FieldType.GetElementType(), 0));
 				else if (typeof(IList).IsAssignableFrom(f.FieldType)) f.SetValue(c, Activator.CreateInstance(f.FieldType));
 			}

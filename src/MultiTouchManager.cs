@@ -56,6 +56,10 @@ public class MultiTouchManager : MonoBehaviour {
 		newTouchEvent += multiTouchDetector;
 	}
 
+	void OnDestroy(){
+		newTouchEvent -= multiTouchDetector;
+	}
+
 	void Update () {
 		//don't allow pressing with mouse once touches have been seen
 		if(Input.touchCount > 0) allowMouse = false;

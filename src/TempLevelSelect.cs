@@ -41,8 +41,13 @@ public class TempLevelSelect : MonoBehaviour {
 		}
 	}
 	
+	void Awake()
+	{
+		DontDestroyOnLoad(gameObject);
+	}
+
 	/// <summary>
-	/// Hidden and kept after the first load, so the picker persists across levels.
+	/// Hidden after the first load; kept from the start, so the picker persists across levels.
 	/// </summary>
 	void OnLevelWasLoaded()
 	{
