@@ -7,6 +7,15 @@ public class PlayerTests
 	static PlayerController player(int id = 0) { return PlayerDesignator.getPlayerByID(id).playerController; }
 	static T field<T>(object target, string name) { return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target); }
 
+	/// <summary>A finger down and up again, a frame each.</summary>
+	static void tap(int finger, float x, float y)
+	{
+		Host.Touch(finger, x, y);
+		Host.Frame();
+		Host.Release(finger);
+		Host.Frame();
+	}
+
 	/// <summary>Level 1 after its countdown, the player hanging from the ceiling.</summary>
 	static PlayerController level()
 	{
@@ -67,22 +76,10 @@ public class PlayerTests
 	public void ATripleTapAfterFiveSecondsBlowsThePlayerUpAndRespawnsIt()
 	{
 		PlayerController pc = level();
-		for (int finger = 1; finger <= 3; finger++)
-		{
-			Host.Touch(finger, 360 + finger * 5, 300);
-			Host.Frame();
-			Host.Release(finger);
-			Host.Frame();
-		}
+		for (int finger = 1; finger <= 3; finger++) tap(finger, 360 + finger * 5, 300);
 		Assert.False(field<bool>(pc, "isDead"));
 		Host.Run(3);
-		for (int finger = 1; finger <= 3; finger++)
-		{
-			Host.Touch(finger, 360 + finger * 5, 300);
-			Host.Frame();
-			Host.Release(finger);
-			Host.Frame();
-		}
+		for (int finger = 1; finger <= 3; finger++) tap(finger, 360 + finger * 5, 300);
 		Assert.Contains("explode", Host.sounds);
 		Assert.True(field<bool>(pc, "isDead"));
 		Host.Run(1.2f);
@@ -96,10 +93,7 @@ public class PlayerTests
 	public void AHardHitBreaksALimbAndLosingTheHeadKillsThePlayer()
 	{
 		PlayerController pc = level();
-		Host.Touch(1, 360, 100);
-		Host.Frame();
-		Host.Release(1);
-		Host.Frame();
+		tap(1, 360, 100);
 		Host.sounds.Clear();
 		pc.transform.position = new Vector3(10, 0, 0);
 		pc.rigidbody.velocity = new Vector3(0, 90, 0);
@@ -123,10 +117,7 @@ public class PlayerTests
 		PlayerController victim = player(0), attacker = player(1);
 		Joint neck = limb<Joint>(victim, "Head");
 		attacker.rigidbody.isKinematic = true;
-		Host.Touch(1, 600, 100);
-		Host.Frame();
-		Host.Release(1);
-		Host.Frame();
+		tap(1, 600, 100);
 		Vector3 onHead = limb<Transform>(victim, "Head").position - new Vector3(1.6f, 0, 0);
 		foreach (Vector3 place in new[] { onHead, onHead + Vector3.up * 10, onHead })
 		{
@@ -166,10 +157,7 @@ public class PlayerTests
 	public void ArmsStickToTheCeilingUntilARopeIsFired()
 	{
 		PlayerController pc = level();
-		Host.Touch(1, 360, 100);
-		Host.Frame();
-		Host.Release(1);
-		Host.Frame();
+		tap(1, 360, 100);
 		pc.transform.position = new Vector3(0, 13.7f, 0);
 		pc.rigidbody.velocity = Vector3.zero;
 		Host.Run(0.05f);
@@ -184,10 +172,7 @@ public class PlayerTests
 	public void HardHitsSplashBloodAtMostOnceASecond()
 	{
 		PlayerController pc = level();
-		Host.Touch(1, 360, 100);
-		Host.Frame();
-		Host.Release(1);
-		Host.Frame();
+		tap(1, 360, 100);
 		Host.sounds.Clear();
 		for (int hit = 0; hit < 2; hit++)
 		{
