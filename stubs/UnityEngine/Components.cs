@@ -95,11 +95,8 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool mute, loop;
-		public float volume = 1;
-		public bool isPlaying { get; private set; }
 		public void Play()
 		{
-			isPlaying = clip != null;
 			if (clip != null && !mute) { Console.WriteLine("[sound] " + clip.name); Host.sounds.Add(clip.name); }
 		}
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)

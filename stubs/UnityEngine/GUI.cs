@@ -30,21 +30,18 @@ namespace UnityEngine
 	public class GUIStyleState
 	{
 		public Texture2D background;
-		public Color textColor = Color.white;
 	}
 
 	public class GUIStyle
 	{
 		public Font font;
 		public TextAnchor alignment;
-		public int fontSize;
 		public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState();
 		public GUIStyle() { }
 		public GUIStyle(GUIStyle other)
 		{
 			font = other.font;
 			alignment = other.alignment;
-			fontSize = other.fontSize;
 			normal = other.normal;
 			hover = other.hover;
 			active = other.active;

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Impulse }
 
 	[Flags]
 	public enum RigidbodyConstraints
@@ -27,13 +27,8 @@ namespace UnityEngine
 		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
 		public void AddForce(Vector3 f, ForceMode mode)
 		{
-			switch (mode)
-			{
-				case ForceMode.Force: force += f; break;
-				case ForceMode.Acceleration: force += f * mass; break;
-				case ForceMode.Impulse: velocity += f / mass; break;
-				default: velocity += f; break;
-			}
+			if (mode == ForceMode.Impulse) velocity += f / mass;
+			else force += f;
 		}
 		/// <summary>Falls off linearly to nothing at the radius.</summary>
 		public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius)
@@ -110,7 +105,7 @@ namespace UnityEngine
 	public class HingeJoint : Joint { }
 	public class SpringJoint : Joint
 	{
-		public float spring, damper, minDistance, maxDistance;
+		public float spring, minDistance, maxDistance;
 	}
 
 	public struct ContactPoint
@@ -124,7 +119,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 		public Vector3 impactForceSum { get; internal set; }
@@ -137,7 +131,6 @@ namespace UnityEngine
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public Vector2 textureCoord { get; internal set; }
 	}
 
