@@ -3,7 +3,7 @@ using System.Collections;
 using Store;
 
 /// <summary>
-/// In-app products. Purchases go to the app store; what was bought is counted in PlayerPrefs.
+/// In-app products. Purchases go to the app store, and what is owned is asked of the store each time.
 /// </summary>
 public class PIDManager : MonoBehaviour
 {
@@ -31,9 +31,13 @@ public class PIDManager : MonoBehaviour
 		get { return AppStore.OnTrial; }
 	}
 
+	/// <summary>
+	/// 1 while the store holds an active licence for the durable product, else 0; the consumable
+	/// more-rounds product is never held.
+	/// </summary>
 	public int getProductQuantity(PIDEnum pidEnum)
 	{
-		return PlayerPrefs.GetInt("product_" + pidEnum, 0);
+		return pidEnum != PIDEnum.moreRounds && AppStore.IsLicensed(pidEnum.ToString()) ? 1 : 0;
 	}
 
 	/// <summary>
@@ -42,12 +46,6 @@ public class PIDManager : MonoBehaviour
 	public bool owns(PIDEnum pidEnum)
 	{
 		return getProductQuantity(pidEnum) > 0 || getProductQuantity(PIDEnum.unlockAll) > 0;
-	}
-
-	void addProduct(PIDEnum pidEnum)
-	{
-		PlayerPrefs.SetInt("product_" + pidEnum, getProductQuantity(pidEnum) + 1);
-		PlayerPrefs.Save();
 	}
 
 	public void purchaseProduct(PIDEnum pidEnum)
@@ -76,7 +74,6 @@ public class PIDManager : MonoBehaviour
 		}
 		if (paid)
 		{
-			addProduct(pidEnum);
 			if (productPurchasedEvent != null)
 			{
 				productPurchasedEvent(pidEnum);
@@ -89,20 +86,15 @@ public class PIDManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Gives back every product the store says was bought before and is not counted here.
+	/// Announces every product the store says was bought before.
 	/// </summary>
 	public void restoreProducts()
 	{
 		foreach (string productId in AppStore.Restore())
 		{
-			PIDEnum pidEnum = (PIDEnum)System.Enum.Parse(typeof(PIDEnum), productId);
-			if (getProductQuantity(pidEnum) == 0)
+			if (productPurchasedEvent != null)
 			{
-				addProduct(pidEnum);
-				if (productPurchasedEvent != null)
-				{
-					productPurchasedEvent(pidEnum);
-				}
+				productPurchasedEvent((PIDEnum)System.Enum.Parse(typeof(PIDEnum), productId));
 			}
 		}
 	}

@@ -12,6 +12,9 @@ namespace Store
 		/// <summary>True when the product was paid for.</summary>
 		public static bool Purchase(string productId) { return paid.Contains(productId); }
 
+		/// <summary>True while the product's licence is active: only once it was paid for.</summary>
+		public static bool IsLicensed(string productId) { return paid.Contains(productId); }
+
 		/// <summary>The products bought earlier on this account: none.</summary>
 		public static string[] Restore() { return new string[0]; }
 

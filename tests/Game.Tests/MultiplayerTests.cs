@@ -86,9 +86,14 @@ public class MultiplayerTests
 		Host.Tap(50, 280);
 		Host.Run(0.5f);
 		Assert.True(Play.Shows("lockedTexture") && Play.Shows("Unlock"));
-		Store.AppStore.MarkPaid("characterPack");
-		Play.Tap("Unlock");
+		Host.PointerDown(190, 357);
+		Host.Frame();
+		Assert.True(GlobalData.instance.pidManager.purchasing);
+		Host.PointerUp();
 		Host.Run(0.5f);
+		Assert.True(Play.Shows("lockedTexture"));
+		Store.AppStore.MarkPaid("characterPack");
+		Host.Frame();
 		Assert.False(Play.Shows("lockedTexture"));
 		Host.Tap(330, 280);
 		Host.Run(0.5f);

@@ -70,6 +70,8 @@ public class RulesTests
 		Assert.False(locked.isUnlocked);
 		Assert.False(GlobalData.instance.playerTypeHolder.getPlayerTypeData(PlayerTypeHolder.PlayerTypes.heavy).isUnlocked);
 		PlayerPrefs.SetInt("product_unlockAll", 1);
+		Assert.False(locked.isUnlocked);
+		Store.AppStore.MarkPaid("unlockAll");
 		Assert.True(locked.isUnlocked);
 		Assert.True(GlobalData.instance.playerTypeHolder.getPlayerTypeData(PlayerTypeHolder.PlayerTypes.heavy).isUnlocked);
 		Assert.Equal(int.MaxValue, LevelManager.availableRounds);

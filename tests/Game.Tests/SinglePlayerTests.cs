@@ -72,7 +72,7 @@ public class SinglePlayerTests
 	public void AfterTheLastLevelTheWinCanBeShared(string answer, int urls)
 	{
 		Play.Start();
-		PlayerPrefs.SetInt("product_levelPack", 1);
+		Store.AppStore.MarkPaid("levelPack");
 		Levels.Load("Level12");
 		Host.Run(2.5f);
 		Levels.Score(0);
