@@ -231,7 +231,7 @@ public static class Scenes
 		for (int team = 0; team < (single || mode == LevelData.GameMode.tutorial ? 1 : 2); team++)
 		{
 			GameObject goal = new GameObject("Goal" + team);
-			goal.transform.position = new Vector3(team == 0 ? 25 : -25, 0, 0);
+			goal.transform.position = new Vector3(team == 0 ? 25 : -25, -7, 0);
 			add<GoalObject>(goal).pointGoesTo = team;
 			BoxCollider area = add<BoxCollider>(goal);
 			area.size = new Vector3(4, 8, 10);

@@ -140,6 +140,17 @@ public class MultiplayerTests
 	}
 
 	[Fact]
+	public void ABallRolledAlongTheFloorIntoAGoalScoresForItsTeam()
+	{
+		Levels.Start("Arena1");
+		Host.Run(4);
+		BallObject.instance.transform.position = new Vector3(-20, -10, 0);
+		BallObject.instance.rigidbody.velocity = new Vector3(-10, 0, 0);
+		Assert.True(Play.WaitFor("1 point for Blue!", 1));
+		Assert.Equal(1, RoundManager.instance.getTeamScore(1));
+	}
+
+	[Fact]
 	public void ATieGoesToOvertimeAndTheEndScreenOffersShareRetryAndMenu()
 	{
 		Levels.Start("Arena1");
