@@ -157,9 +157,9 @@ public class MainMenu : SlickUIBase
 
     void handleStateChange(SlickUIState slickUIState)
     {
-        // The background swap happens only when the menu enters with no slide, which is the first
-        // appearance rather than a return from another panel.
-        if(slickUIState == SlickUIState.entering && enterMethod == TweenMethods.off){
+        // The background swap happens only when the menu enters from the left, which is a return
+        // from another panel rather than the first appearance.
+        if(slickUIState == SlickUIState.entering && enterMethod == TweenMethods.left){
             foreach (Background background in UIBase.getUITypes<Background>())
             {
                 if (background.backgroundName == "mainMenu")

@@ -203,13 +203,9 @@ public class PlayerController : MonoBehaviour
 		{
 			if (ropeJoint != null)
 			{
-				// Only the joint gets the clamped value; the backing field keeps the raw one, so
-				// repeated climbing keeps moving it past the limits even though the joint stays
-				// within 1..ropeConnectDistance.
 				_jointDistance = Mathf.Clamp(value, 1f, ropeConnectDistance);
 				ropeJoint.minDistance = 0f;
 				ropeJoint.maxDistance = _jointDistance;
-				_jointDistance = value;
 			}
 		}
 	}

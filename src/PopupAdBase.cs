@@ -58,7 +58,7 @@ public class PopupAdBase : MonoBehaviour {
 	
 	public virtual void overridableAd(Rect rect){
 		if(UIUtilities.texturedButton(rect, usedTexture, usedTexture)){
-			GlobalData.instance.pidManager.purchaseProduct(PIDManager.PIDEnum.characterPack);
+			GlobalData.instance.pidManager.purchaseProduct(pidAdvertised);
 		}
 	}
 	

@@ -212,8 +212,8 @@ public class SinglePlayerLevelSelect : SlickUIBase
 		r.x = GlobalData.instance.nativeResolution.x - (arrowRect.x + arrowRect.width) + rightArrowOffset;
 
 		// The right arrow is enabled only if a level exists past this page; for page 0 that is
-		// index 10.
-		enabled = GlobalData.instance.levelManager.getLevelsByIndex(LevelData.GameMode.singlePlayer, (currentPage + 1) * 9 + 1) != null;
+		// index 9.
+		enabled = GlobalData.instance.levelManager.getLevelsByIndex(LevelData.GameMode.singlePlayer, (currentPage + 1) * 9) != null;
 
 		if(enabled)
 			rightArrowOffset = Mathf.Lerp(rightArrowOffset, 0, 300 * Time.deltaTime / Time.timeScale / Mathf.Abs(rightArrowOffset));

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SlickUIBase : UIBase {
 	public enum SlickUIState { on, exiting, off, entering }
-	public enum TweenMethods { left,right,top,bottom,off }
+	public enum TweenMethods { left,right,top,bottom }
 
 	public TweenMethods enterMethod;
 	public TweenMethods exitMethod;

@@ -70,7 +70,7 @@ public class Tutorial3 : SlickUIBase
    	{
 		
 		LoadingUI.instance.callInAreYouSure(
-            "Lesson 2: Swinging!",
+            "Lesson 3: Swinging!",
         new ButtonTextActionPair[] { new ButtonTextActionPair("Next", nextTutorialPopUp)
             });
 

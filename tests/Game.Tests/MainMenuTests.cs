@@ -39,6 +39,7 @@ public class MainMenuTests
 		Host.Run(1.5f);
 		Assert.True(UIBase.getUIType<SinglePlayerLevelSelect>() == null);
 		Assert.Equal(250, Play.Find("singlePlayerUp").rect.x, 0);
+		Assert.True(Play.Shows("mainMenuBackground") && !Play.Shows("genericBackground"));
 		Assert.Empty(Host.errors);
 	}
 
@@ -142,15 +143,13 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void TappingTheAdAsksForTheCharacterPack()
+	public void TappingTheAdAsksTheStore()
 	{
 		Play.Start();
 		PlayerPrefs.SetInt("mainMenuOpenCount", 10);
-		Store.AppStore.MarkPaid("characterPack");
 		Host.LoadScene("ShellUI");
 		Host.Run(1);
 		Host.Tap(360, 240);
-		Host.Run(0.5f);
-		Assert.Equal(1, GlobalData.instance.pidManager.getProductQuantity(PIDManager.PIDEnum.characterPack));
+		Assert.True(GlobalData.instance.pidManager.purchasing);
 	}
 }

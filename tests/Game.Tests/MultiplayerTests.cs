@@ -188,8 +188,10 @@ public class MultiplayerTests
 		Assert.Equal(LoadingUI.LoadingUIState.ad, LoadingUI.instance.loadingUIState);
 		Assert.True(Play.Shows("moreRoundsAd1") || Play.Shows("moreRoundsAd2"));
 		Assert.False(UIBase.getUIType<EndGameUI>().visible);
-		Play.Tap("xButtonUp");
+		Store.AppStore.MarkPaid("moreRounds");
+		Host.Tap(360, 240);
 		Host.Run(1);
+		Assert.Equal(11, LevelManager.availableRounds);
 		Assert.True(UIBase.getUIType<EndGameUI>().visible);
 	}
 

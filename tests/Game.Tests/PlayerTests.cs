@@ -58,7 +58,7 @@ public class PlayerTests
 	{
 		PlayerController pc = level();
 		Host.Touch(1, 360, 20);
-		Host.Run(1);
+		Host.Run(4);
 		SpringJoint joint = field<SpringJoint>(pc, "ropeJoint");
 		Assert.InRange(joint.maxDistance, 1, 5);
 		Host.Touch(1, 360, 460);

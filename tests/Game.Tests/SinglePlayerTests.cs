@@ -16,6 +16,7 @@ public class SinglePlayerTests
 		Play.Start();
 		PlayerPrefs.SetInt("progressed_Level2", 1);
 		PlayerPrefs.SetInt("progressed_Level7", 1);
+		GlobalData.instance.levelManager.levels = Scenes.Levels.FindAll(l => l.name != "Level11" && l.name != "Level12");
 		openLevelSelect();
 		Assert.Equal(3, Host.ScreenRecord.FindAll(d => d.texture == "levelButtonBackgroundUp").Count);
 		Assert.Equal(6, Host.ScreenRecord.FindAll(d => d.texture == "greyedLevelButtonTexture").Count);
@@ -28,8 +29,8 @@ public class SinglePlayerTests
 
 		Host.Tap(680, 280);
 		Host.Run(1.5f);
-		Assert.True(Play.Shows("Level 10") && Play.Shows("Level 12"));
-		Assert.False(Play.Shows("Level 1"));
+		Assert.True(Play.Shows("Level 10"));
+		Assert.False(Play.Shows("Level 1") || Play.Shows("Level 11"));
 		Host.Tap(40, 280);
 		Host.Run(1.5f);
 		Assert.True(Play.Shows("Level 1"));

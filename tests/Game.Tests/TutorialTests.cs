@@ -6,7 +6,7 @@ public class TutorialTests
 	[Theory]
 	[InlineData("Tutorial1", "Lesson 1: Touch Where\nYou Want To Go.", 1)]
 	[InlineData("Tutorial2", "Lesson 2: Moving.", 3)]
-	[InlineData("Tutorial3", "Lesson 2: Swinging!", 3)]
+	[InlineData("Tutorial3", "Lesson 3: Swinging!", 3)]
 	[InlineData("Tutorial6", "Lesson 4: Going Places!", 2)]
 	[InlineData("Tutorial4", "Goal Time!", 3)]
 	public void EachLessonWalksThroughItsStepsWhilePlayIsFrozen(string scene, string first, int steps)
