@@ -285,9 +285,6 @@ public class LoadingUI : MonoBehaviour
 						{
 							Time.timeScale = cachedTimescale;
 							buttonSettings[i].action();
-							// Forcing the scale back to near zero keeps play frozen until Update
-							// restores it after the close delay.
-							Time.timeScale = 0.0001f;
 						}
 						// Returns at once; the button list may have been replaced by the action.
 						return;

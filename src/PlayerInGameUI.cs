@@ -57,9 +57,7 @@ public class PlayerInGameUI : UIBase {
 		PlayerCamera.drawWindowBox(cameraRect, windowTexture);
 		
 		if(blockStandardLabelStyle == null){
-			// This assigns the shared skin label style itself, so the font change also affects
-			// other labels using GUI.skin.label.
-			blockStandardLabelStyle = GUI.skin.label;
+			blockStandardLabelStyle = new GUIStyle(GUI.skin.label);
 			blockStandardLabelStyle.font = UIManager.instance.blockStandardFont;
 		}
 		
@@ -67,17 +65,17 @@ public class PlayerInGameUI : UIBase {
 		Rect timeIndicatorRect = UIUtilities.createCenteredRect(new Vector2(cameraRect.x + cameraRect.width + timeIndicatorOffset.x, cameraRect.y + timeIndicatorOffset.y), timeIndicatorSize);
 		
 		// Rotating the GUI 180° about screen centre turns the rects upside down; shifting them
-		// half the native height keeps them on this player's half.
+		// into the diagonally opposite window keeps them in this player's own window.
 		if(playerCamera.invertedCamera){
 			GUIUtility.RotateAroundPivot(180f, new Vector2(Screen.width / 2, Screen.height/2));
 			scoreIndicatorRect = new Rect (
-				scoreIndicatorRect.x, 
+				scoreIndicatorRect.x + GlobalData.instance.nativeResolution.x - 2 * cameraRect.x - cameraRect.width, 
 				scoreIndicatorRect.y + GlobalData.instance.nativeResolution.y/2,
 				scoreIndicatorRect.width,
 				scoreIndicatorRect.height
 			);
 			timeIndicatorRect = new Rect (
-				timeIndicatorRect.x, 
+				timeIndicatorRect.x + GlobalData.instance.nativeResolution.x - 2 * cameraRect.x - cameraRect.width, 
 				timeIndicatorRect.y + GlobalData.instance.nativeResolution.y/2,
 				timeIndicatorRect.width,
 				timeIndicatorRect.height

@@ -137,6 +137,20 @@ public class MultiplayerTests
 		Assert.Equal(Color.blue, Play.Find("1 point for Blue!").color);
 		Assert.Equal(1, RoundManager.instance.getTeamScore(1));
 		Assert.Single(Host.ScreenRecord.FindAll(d => d.text == "1" && d.color == Color.blue));
+		Assert.Null(GUI.skin.label.font);
+	}
+
+	[Fact]
+	public void EverySeatsScoreAndClockAreDrawnInItsOwnWindow()
+	{
+		Levels.Start("Team1");
+		Host.Run(1);
+		System.Collections.Generic.List<GUI.Drawn> screen = Host.ScreenRecord;
+		Assert.Equal(4, screen.FindAll(d => d.texture == "windowTexture").Count);
+		for (int i = 0; i < screen.Count; i++)
+			if (screen[i].texture == "windowTexture")
+				for (int label = i + 1; label <= i + 4; label++)
+					Assert.InRange(screen[label].rect.x, screen[i].rect.xMin, screen[i].rect.xMax);
 	}
 
 	[Fact]

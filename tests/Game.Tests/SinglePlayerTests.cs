@@ -83,6 +83,7 @@ public class SinglePlayerTests
 		Host.Run(0.5f);
 		Assert.Equal(urls, Host.openedURLs.Count);
 		Assert.Equal("ShellUI", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
