@@ -27,7 +27,7 @@ public class BackButton : SlickUIBase
 		GUI.DrawTexture(dropShadow, upTexture);
 		GUI.color = Color.white;
 		
-		if (UIUtilities.texturedButton(buttonRect, upTexture, downTexture))
+		if (UIUtilities.texturedButton(buttonRect, upTexture, downTexture, text))
         {
             // Invoked without a null check, so callIn has to set an action before the button is
             // shown.

@@ -176,8 +176,8 @@ public class Dismemberable : MonoBehaviour
 		if(joint == null || broken || joint.connectedBody == null) return;
 
 		// Factors multiply together. For example, a break force of 100 with two effects of 0.5
-		// gives 25.
-		if(weakeningEffects.Count > 0)
+		// gives 25. A joint whose children are still attached is not weakened.
+		if((weakeningEffects.Count > 0 || weakenDismemberables.Count > 0) && childrenAreDismembered)
 		{
 
 			float newBreakForce = breakForce;
@@ -207,8 +207,7 @@ public class Dismemberable : MonoBehaviour
 			}
 		}else
 		{
-			// With no timed effects, the joint goes back to its stored strength or to unbreakable;
-			// contact weakeners are not applied in this branch.
+			// With no effects, the joint goes back to its stored strength or to unbreakable.
 			if(childrenAreDismembered)//if the joint's children are dismembered, this should also be...
 			{
 				//reapply standard breaking force to this joint

@@ -41,9 +41,8 @@ public class EndGameUI : SlickUIBase
                     validAds.Add(ad);
                 }
             }
-            // Picks uniformly among valid entries; Random.value can be 1, which would give an
-            // index equal to Count. With no valid entries there is nothing to index.
-            return validAds[Mathf.FloorToInt(validAds.Count * Random.value)];
+            // Picks uniformly among valid entries; with none there is no entry to show.
+            return validAds.Count > 0 ? validAds[Random.Range(0, validAds.Count)] : null;
         }
     }
 
@@ -132,7 +131,7 @@ public class EndGameUI : SlickUIBase
 			
 			GUI.color = Color.black;
 
-			GUI.Label(drawRect,  teamScore);
+			GUI.Label(drawRect,  teamScore, blockStandardLabelStyle);
 			drawRect.x--;
 			drawRect.y--;
 			GUI.color = RoundManager.teamColor( teamID );
@@ -151,15 +150,18 @@ public class EndGameUI : SlickUIBase
 			
 		}
 		
-		GUI.Box(shareThumbRect,chosenAd.texture);
-		GUI.Label(shareTitleRect,chosenAd.fullTitle, thumbTitleStyle);
+		if(chosenAd != null)
+		{
+			GUI.Box(shareThumbRect,chosenAd.texture);
+			GUI.Label(shareTitleRect,chosenAd.fullTitle, thumbTitleStyle);
+		}
         if (largeStandardButtonStyle == null)
         {
             largeStandardButtonStyle = new GUIStyle(GUI.skin.button);
             largeStandardButtonStyle.font = UIManager.instance.largeStandardFont;
         }
 		// shareRect sits at y 90 inside the left panel, above the thumbnail.
-		if(GUI.Button(shareRect, "Share",largeStandardButtonStyle))
+		if(chosenAd != null && GUI.Button(shareRect, "Share",largeStandardButtonStyle))
         {
             UIUtilities.playButtonSound();
 			Application.OpenURL(chosenAd.url);

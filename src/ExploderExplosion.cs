@@ -35,9 +35,9 @@ public class ExploderExplosion : MonoBehaviour {
 		// Iterates over a copy of the keys so removing an entry does not break the enumeration.
 		foreach ( GameObject go in new List<GameObject>(childEffects.Keys) ){
 			if ( Time.timeSinceLevelLoad >= childEffects[go] ){
-				// Destroyed or non-particle puffs stay in the map, so this object then never
-				// reaches an empty count.
+				// Destroyed or non-particle puffs are dropped from the map without stopping.
 				if ( go == null || go.particleSystem == null ){
+					childEffects.Remove(go);
 					continue;
 				}
 				go.particleSystem.enableEmission = false;

@@ -114,9 +114,7 @@ public class LoadingUI : MonoBehaviour
 			}
 			if (validAds.Count > 0)
 			{
-				// Random.value can return 1, so with 3 ads the index could reach 3 and go out of
-				// range.
-				return validAds[Mathf.FloorToInt(validAds.Count * Random.value)];
+				return validAds[Random.Range(0, validAds.Count)];
 			}
 			return null;
 		}

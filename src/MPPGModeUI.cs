@@ -70,9 +70,9 @@ public class MPPGModeUI : MPPGBaseUI {
 	
 	void handleBackClicked()
 	{
-		Instantiate(mainMenuPrefab);
+		MainMenu mainMenu = (Instantiate(mainMenuPrefab) as GameObject).GetComponentInChildren<MainMenu>();
 		toDestroy = true;
-		getUIType<MainMenu>().enter(TweenMethods.left);
+		mainMenu.enter(TweenMethods.left);
 		exit(TweenMethods.right);
 	}
 

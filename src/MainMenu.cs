@@ -237,10 +237,10 @@ public class MainMenu : SlickUIBase
             }
             else
             {
-                Instantiate(singlePlayerUI);
+                SinglePlayerLevelSelect levelSelect = (Instantiate(singlePlayerUI) as GameObject).GetComponentInChildren<SinglePlayerLevelSelect>();
                 toDestroy = true;
                 exit(TweenMethods.left);
-                UIBase.getUIType<SinglePlayerLevelSelect>().enter(TweenMethods.right);
+                levelSelect.enter(TweenMethods.right);
             }
         }
 
@@ -260,10 +260,10 @@ public class MainMenu : SlickUIBase
             }
             else
             {
-                Instantiate(multiPlayerUI);
+                MPPGModeUI modeUI = (Instantiate(multiPlayerUI) as GameObject).GetComponentInChildren<MPPGModeUI>();
                 toDestroy = true;
                 exit(TweenMethods.left);
-                UIBase.getUIType<MPPGModeUI>().enter(TweenMethods.right);
+                modeUI.enter(TweenMethods.right);
             }
         }
 

@@ -131,11 +131,13 @@ public class MultiTouchManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This never returns 0, so touches with equal down times have no fixed order.
+	/// Touches with equal down times keep the order in which they were seen.
 	/// </summary>
 	int sortMultiTap(MultiTouch touch1, MultiTouch touch2){
 		if(touch1.touchDownTime > touch2.touchDownTime)
 			return 1;
+		if(touch1.touchDownTime == touch2.touchDownTime)
+			return prevMultiTapTouches.IndexOf(touch1) - prevMultiTapTouches.IndexOf(touch2);
 		return -1;
 	}
 

@@ -63,9 +63,8 @@ public class PopupAdBase : MonoBehaviour {
 	}
 	
 	public virtual void popupStart(){
-		// Random.value can return 1, giving an index equal to Length; an empty adTextures also
-		// leaves index 0 with no texture.
-		usedTexturedIndex = Mathf.FloorToInt(adTextures.Length*Random.value);
+		// An empty adTextures leaves index 0 with no texture.
+		usedTexturedIndex = Random.Range(0, adTextures.Length);
 	}
 	
 }

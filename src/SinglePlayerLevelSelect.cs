@@ -96,9 +96,9 @@ public class SinglePlayerLevelSelect : SlickUIBase
 	private void handleBackClicked()
 	{
 		// A fresh main menu is created before this menu exits and marks itself for removal.
-		Instantiate(mainMenuPrefab);
+		MainMenu mainMenu = (Instantiate(mainMenuPrefab) as GameObject).GetComponentInChildren<MainMenu>();
 		toDestroy = true;
-		UIBase.getUIType<MainMenu>().enter(TweenMethods.left);
+		mainMenu.enter(TweenMethods.left);
 		exit(TweenMethods.right);
 	}
 

@@ -74,7 +74,7 @@ public class SlickUIBase : UIBase {
 	}
 
 	public void exit(TweenMethods newTweenMethod){
-		if(currentState == SlickUIState.on){
+		if(currentState == SlickUIState.on || currentState == SlickUIState.entering){
 			//cache the old tween method
 			cachedExitTweenMethod = exitMethod;
 			exitMethod = newTweenMethod;
@@ -92,7 +92,7 @@ public class SlickUIBase : UIBase {
 	}
 
 	public void enter(TweenMethods newTweenMethod){
-		if(currentState == SlickUIState.off){
+		if(currentState == SlickUIState.off || currentState == SlickUIState.exiting){
 			//cache the old tween method
 			cachedEnterTweenMethod = enterMethod;
 			enterMethod = newTweenMethod;

@@ -203,9 +203,8 @@ public class SoundManagerAudioClipList
 	public AudioClip randomClip{
 		get
 		{
-			// Random.value is scaled by the list length to choose an index; the list must not be
-			// empty.
-			return clips[Mathf.FloorToInt(Random.value * clips.Count)];
+			// The list must not be empty.
+			return clips[Random.Range(0, clips.Count)];
 		}
 	}
 }

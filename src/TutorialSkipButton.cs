@@ -41,7 +41,7 @@ public class TutorialSkipButton : SlickUIBase
 			buttonStyle = new GUIStyle(GUI.skin.button);
 			buttonStyle.font = UIManager.instance.largeStandardFont;
 		}
-		if(GUI.Button( buttonRect, "Skip"))
+		if(GUI.Button( buttonRect, "Skip", buttonStyle))
 		{
 			UIUtilities.playButtonSound();
 			Application.LoadLevel(nextLevel);

@@ -40,6 +40,17 @@ public class MainMenuTests
 		Assert.True(UIBase.getUIType<SinglePlayerLevelSelect>() == null);
 		Assert.Equal(250, Play.Find("singlePlayerUp").rect.x, 0);
 		Assert.True(Play.Shows("mainMenuBackground") && !Play.Shows("genericBackground"));
+
+		// Back while the level select is still sliding in, or as the old main menu leaves.
+		foreach (Vector2 back in new[] { new Vector2(8, 85), new Vector2(9, 50) })
+		{
+			Host.Tap(playX, singleY);
+			Host.Run(back.x / 60);
+			Host.Tap(20, back.y);
+			Host.Run(1.5f);
+			Assert.True(UIBase.getUIType<SinglePlayerLevelSelect>() == null);
+			Assert.True(Play.Shows("singlePlayerUp") && Play.Shows("mainMenuBackground"));
+		}
 		Assert.Empty(Host.errors);
 	}
 

@@ -171,6 +171,7 @@ public class MultiplayerTests
 		Assert.True(Play.WaitFor("Overtime!", 65));
 		Assert.Contains("overTimeMusic", Host.sounds);
 		Assert.True(RoundManager.instance.currentTime > 25);
+		Play.RandomAtTop();
 		Levels.Score(0);
 		Assert.True(Play.WaitFor("Red Team Wins!", 35));
 		Host.Run(1);

@@ -127,6 +127,15 @@ public class PartsTests
 			Assert.Equal(new[] { "drag", "pinch", "hold" }, seen);
 			seen.Clear();
 
+			Host.Touch(8, 300, 200);
+			Host.Touch(9, 320, 200);
+			Host.Frame();
+			Assert.Equal(new[] { "multi2", "pinch" }, seen);
+			Host.Release(8);
+			Host.Release(9);
+			Host.Run(0.5f);
+			seen.Clear();
+
 			MultiTouchManager.enabledMultiTouch = false;
 			Host.Touch(7, 100, 100);
 			Host.Frame();

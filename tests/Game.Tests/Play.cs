@@ -21,10 +21,15 @@ public static class Play
 		MultiTouchManager.enabledMultiTouch = true;
 		PlayerController.acceptPlayerInput = true;
 		LoadingUI.loadingClosedResponse = null;
+		setStatic(typeof(UnityEngine.Random), "generator", new System.Random());
 		if (tutorialEntered) PlayerPrefs.SetInt("tutorialEntered", 1);
 		Host.LoadScene(scene);
 		Host.Frame();
 	}
+
+	/// <summary>From now on Random.value is 1 and Random.Range gives its top, as Unity may.</summary>
+	public static void RandomAtTop() { setStatic(typeof(UnityEngine.Random), "generator", new Top()); }
+	class Top : System.Random { public override int Next(int min, int max) { return max <= min ? min : max - 1; } }
 
 	static object getStatic(System.Type type, string name) { return type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
 	static void setStatic(System.Type type, string name, object value) { type.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value); }

@@ -119,6 +119,9 @@ public class PlayerTests
 		attacker.rigidbody.isKinematic = true;
 		tap(1, 600, 100);
 		Vector3 onHead = limb<Transform>(victim, "Head").position - new Vector3(1.6f, 0, 0);
+		attacker.transform.position = onHead;
+		Host.Run(0.05f);
+		Assert.Equal(250, neck.breakForce);
 		foreach (Vector3 place in new[] { onHead, onHead + Vector3.up * 10, onHead })
 		{
 			attacker.transform.position = place;
