@@ -207,7 +207,8 @@ public class Dismemberable : MonoBehaviour
 			}
 		}else
 		{
-			// With no effects, the joint goes back to its stored strength or to unbreakable.
+			// With no effects, or with children still attached, the joint goes back to its stored
+			// strength or to unbreakable.
 			if(childrenAreDismembered)//if the joint's children are dismembered, this should also be...
 			{
 				//reapply standard breaking force to this joint
