@@ -107,13 +107,13 @@ public class Dismemberable : MonoBehaviour
 		}
 
 		//we dismember the limb if it's children have been dismembered
-		bool newChildrenDismemBroken = childrenAreDismembered;
+		bool childrenDismembered = childrenAreDismembered;
 		// This reacts only on the frame the children become dismembered, not on every frame after.
-		if(newChildrenDismemBroken && !wasVulnerable)
+		if(childrenDismembered && !wasVulnerable)
 		{
 			applyWeakening();
 		}
-		wasVulnerable = newChildrenDismemBroken;
+		wasVulnerable = childrenDismembered;
 	}
 
 

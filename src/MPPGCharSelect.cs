@@ -259,10 +259,10 @@ public class MPPGCharSelect : SlickUIBase {
 		int playerTypeCount = System.Enum.GetValues(typeof(PlayerTypeHolder.PlayerTypes)).Length;
 		while (true)
 		{
-			PlayerTypeHolder.PlayerTypes pikachuReferenceCard = (PlayerTypeHolder.PlayerTypes)((((int)playerType) + steps + playerTypeCount) % playerTypeCount);
-			if (GlobalData.instance.playerTypeHolder.isThereAPrefab(pikachuReferenceCard))
+			PlayerTypeHolder.PlayerTypes nextPlayerType = (PlayerTypeHolder.PlayerTypes)((((int)playerType) + steps + playerTypeCount) % playerTypeCount);
+			if (GlobalData.instance.playerTypeHolder.isThereAPrefab(nextPlayerType))
 			{
-				return pikachuReferenceCard;
+				return nextPlayerType;
 			}
 			// Steps grow away from zero, so the next pass tries the next type in the same
 			// direction.

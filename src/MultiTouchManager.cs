@@ -154,19 +154,19 @@ public class MultiTouchManager : MonoBehaviour {
 		Dictionary<MultiTouch,List<MultiTouch>> sortedMultiTouches = new Dictionary<MultiTouch,List<MultiTouch>>();
 
 		foreach(MultiTouch mTouch in prevMultiTapTouches){
-			List<MultiTouch> recursiveStuff = new List<MultiTouch>();
+			List<MultiTouch> tapGroup = new List<MultiTouch>();
 			// Groups form by chaining. With radius 50, A–B at 40 and B–C at 40 give one group
 			// A,B,C even though A–C is 80.
-			recursiveTapDetector(mTouch, recursiveStuff);
-			if(recursiveStuff.Count > 1){
-				recursiveStuff.Sort(sortMultiTap);
-				//only add it if that same recursiveStuff doesn't already exist
-				bool doesTheExactSameEventExist = true;
+			recursiveTapDetector(mTouch, tapGroup);
+			if(tapGroup.Count > 1){
+				tapGroup.Sort(sortMultiTap);
+				//only add it if that same tapGroup doesn't already exist
+				bool isNewGroup = true;
 				foreach(MultiTouch multiTouch in sortedMultiTouches.Keys)
-					if(recursiveStuff.SequenceEqual(sortedMultiTouches[multiTouch])) doesTheExactSameEventExist = false;
+					if(tapGroup.SequenceEqual(sortedMultiTouches[multiTouch])) isNewGroup = false;
 				
 				// A group found from each of its members is therefore raised once.
-				if(doesTheExactSameEventExist)sortedMultiTouches.Add(mTouch,recursiveStuff);
+				if(isNewGroup)sortedMultiTouches.Add(mTouch,tapGroup);
 			}
 		}
 	

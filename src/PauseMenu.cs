@@ -92,8 +92,8 @@ public class PauseMenu : UIBase {
 		// happens once a player releases their touch
 		if( (pauseMenuState == PauseMenuState.off) && Vector3.Distance(touch.touchDownPosition, touch.touchUpPosition) > (Screen.width/4) ){
 			float dragVerticalDistance = Mathf.Abs(touch.touchDownPosition.y - touch.touchUpPosition.y);
-			float arbitraryModifier2 = Screen.height / 4;
-			if(dragVerticalDistance < arbitraryModifier2){
+			float maxVerticalDistance = Screen.height / 4;
+			if(dragVerticalDistance < maxVerticalDistance){
 				if(touch.touchDownPosition.x < buttonWidth){
 					pauseMenuState = PauseMenuState.button;
 					buttonOnTime = Time.timeSinceLevelLoad;
@@ -125,8 +125,8 @@ public class PauseMenu : UIBase {
 		tutorialXOffset = Mathf.Lerp(tutorialXOffset, tutorialTargetXOffset, ((1500*Time.deltaTime)/ Time.timeScale) / tutorialXOffsetDistance);
 		
 		
-		float xOfset = Mathf.Abs(currentPauseMenuStateOffset.xOffset - xOffset);
-		xOffset = Mathf.Lerp(xOffset, currentPauseMenuStateOffset.xOffset, ((1000*Time.deltaTime)/ Time.timeScale) / xOfset);
+		float xOffsetDistance = Mathf.Abs(currentPauseMenuStateOffset.xOffset - xOffset);
+		xOffset = Mathf.Lerp(xOffset, currentPauseMenuStateOffset.xOffset, ((1000*Time.deltaTime)/ Time.timeScale) / xOffsetDistance);
 		
 		float buttonMoveDistance = Mathf.Abs(currentPauseMenuStateOffset.buttonXOffset - buttonXOffset);
 		buttonXOffset = Mathf.Lerp(buttonXOffset, currentPauseMenuStateOffset.buttonXOffset, ((1000*Time.deltaTime)/ Time.timeScale) / buttonMoveDistance);
@@ -150,7 +150,7 @@ public class PauseMenu : UIBase {
 		}
 		// Full UI is drawn unless every slide has settled with the menu off; then only the open
 		// arrow is drawn.
-		enableUI = !((tutorialXOffsetDistance == 0) && (buttonMoveDistance == 0) && (xOfset == 0) && pauseMenuState == PauseMenuState.off);
+		enableUI = !((tutorialXOffsetDistance == 0) && (buttonMoveDistance == 0) && (xOffsetDistance == 0) && pauseMenuState == PauseMenuState.off);
 	}
 	
 	protected override void DrawUI ()

@@ -579,8 +579,8 @@ public class PlayerController : MonoBehaviour
 				
 		GameObject ropeJointGO 	= new GameObject(name + "'s rope joint");
 		
-		Rigidbody temp = ropeJointGO.AddComponent<Rigidbody>();
-		temp.constraints = RigidbodyConstraints.FreezePositionZ | 
+		Rigidbody anchorBody = ropeJointGO.AddComponent<Rigidbody>();
+		anchorBody.constraints = RigidbodyConstraints.FreezePositionZ | 
 						   RigidbodyConstraints.FreezeRotationX | 
 						   RigidbodyConstraints.FreezeRotationY;
 		
@@ -598,13 +598,13 @@ public class PlayerController : MonoBehaviour
 		if (currentlyConnectedHookableCollider.rigidbody == null)
 		{
 			ropeJoint.transform.parent = currentlyConnectedHookableCollider.transform;
-			temp.isKinematic = true;
+			anchorBody.isKinematic = true;
 		}
 		else
 		{
 			FixedJoint fixedJoint = ropeJoint.gameObject.AddComponent<FixedJoint>();
 			fixedJoint.connectedBody = currentlyConnectedHookableCollider.rigidbody;
-			temp.isKinematic = false;
+			anchorBody.isKinematic = false;
 		}
 		
 		// Rope rest length equals the distance at the moment of the hit, so hooking on does not

@@ -239,15 +239,15 @@ public class RoundManager : MonoBehaviour {
 	{
 		get
 		{	
-			int maxScore = 0;
+			int bestTeamID = 0;
 			foreach(int teamId in teamScores.Keys)
 			{
-				if(teamScores[teamId] > teamScores[maxScore])
+				if(teamScores[teamId] > teamScores[bestTeamID])
 				{
-					maxScore = teamId;
+					bestTeamID = teamId;
 				}
 			}
-			return maxScore;
+			return bestTeamID;
 		}
 	}
 	
@@ -258,7 +258,7 @@ public class RoundManager : MonoBehaviour {
 	{
 		get
 		{
-			int maxScore = 0;
+			int bestTeamID = 0;
 			bool hasSet = false;
 			int winningID = winningTeamID;
 			foreach(int teamId in teamScores.Keys)
@@ -269,15 +269,15 @@ public class RoundManager : MonoBehaviour {
 				}
 				if(!hasSet)
 				{
-					maxScore = teamId;
+					bestTeamID = teamId;
 					hasSet = true;
 				}
-				if(teamScores[teamId] >= teamScores[maxScore])
+				if(teamScores[teamId] >= teamScores[bestTeamID])
 				{
-					maxScore = teamId;
+					bestTeamID = teamId;
 				}
 			}
-			return maxScore;
+			return bestTeamID;
 		}
 	}
 	/// <summary>

@@ -21,13 +21,13 @@ public class StickySurface : MonoBehaviour {
 				// Parented to the struck object so the hinge anchor follows it.
 				stickyGo.transform.parent	= c.transform;
 					
-				Rigidbody temp = stickyGo.AddComponent<Rigidbody>();
-				temp.isKinematic = true;
+				Rigidbody stickyBody = stickyGo.AddComponent<Rigidbody>();
+				stickyBody.isKinematic = true;
 				
 				HingeJoint joint = stickyGo.AddComponent<HingeJoint>();
 				joint.hingeJoint.connectedBody = rigidbody;
 				
-				connectedRigidbodies.Add(new RigidbodyTimePair(Time.timeSinceLevelLoad, temp));
+				connectedRigidbodies.Add(new RigidbodyTimePair(Time.timeSinceLevelLoad, stickyBody));
 			}
 		}
 	}
