@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-[RequireComponent(typeof(Collider), typeof(UnityEngine.Rigidbody))]
+[RequireComponent(typeof(Collider), typeof(Rigidbody))]
 public class Bloodsploder : MonoBehaviour 
 {
 	private PlayerController _playerController;

@@ -127,7 +127,7 @@ public class Dismemberable : MonoBehaviour
 	{
 		//if we have a high enough impact, break the joint
 		 if(joint != null) {	if(c.impactForceSum.magnitude + c.frictionForceSum.magnitude > joint.breakForce * 3) {
-		 base.SendMessage("OnJointBreak", c.impactForceSum.magnitude + c.frictionForceSum.magnitude);
+		 SendMessage("OnJointBreak", c.impactForceSum.magnitude + c.frictionForceSum.magnitude);
 		 joint.connectedBody = null;
 		 }	}
 

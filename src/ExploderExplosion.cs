@@ -13,7 +13,7 @@ public class ExploderExplosion : MonoBehaviour {
 	void Start () {
 		SoundManager.instance.playAudio( SoundManager.SoundTypes.explode );
 		// Random.Range with two ints excludes the top, so this spawns 7 to 9 smoke puffs.
-		for ( int idx = Mathf.FloorToInt(Random.Range(7,10)); idx > 0; --idx ) {
+		for ( int idx = Random.Range(7,10); idx > 0; --idx ) {
 			Quaternion rotation = Quaternion.Euler ( 0.0f, 0.0f, Random.value * 360 );
 			// Each puff sits one unit from the centre in its random direction and stops emitting 1
 			// to 2 seconds later.

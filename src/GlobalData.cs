@@ -11,7 +11,7 @@ public class GlobalData : MonoBehaviour {
 	void OnEnable(){
 		instance = this;
 		Dictionary<string,FileLoader.lineParser> parsers = new Dictionary<string,FileLoader.lineParser>();
-		parsers.Add("NativeResolution",new FileLoader.lineParser(setNativeResolution));
+		parsers.Add("NativeResolution",setNativeResolution);
 		StartCoroutine(FileLoader.load("GlobalData",parsers));
 	}
 	

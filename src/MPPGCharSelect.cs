@@ -92,10 +92,8 @@ public class MPPGCharSelect : SlickUIBase {
 			// that player's camera will be.
 			Rect viewportRect = UIUtilities.transformRect(fullRect, PlayerCamera.getScreenRect(RoundManager.getScreenPlacements(i, RoundManager.customRoundData.playerTypes.Length - 1)));
 
-			Rect titleCircleRect;
-			titleCircleRect = new Rect();
-			Rect playerThumbRect;
-			playerThumbRect = new Rect();
+			Rect titleCircleRect = new Rect();
+			Rect playerThumbRect = new Rect();
 			if (tweenStates[i] == 0)
 			{
 				playerThumbRect = UIUtilities.createCenteredRect(viewportRect.center, thumbnailSize);
@@ -154,7 +152,7 @@ public class MPPGCharSelect : SlickUIBase {
 					GUI.Label(descriptionRect, GlobalData.instance.playerTypeHolder.getPlayerTypeData(RoundManager.customRoundData.playerTypes[i]).descriptionText);
 				}
 
-				bool unlocked = (GlobalData.instance.playerTypeHolder.getPlayerTypeData(RoundManager.customRoundData.playerTypes[i]).isUnlocked);
+				bool unlocked = GlobalData.instance.playerTypeHolder.getPlayerTypeData(RoundManager.customRoundData.playerTypes[i]).isUnlocked;
 
 				if (unlocked)
 				{

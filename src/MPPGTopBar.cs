@@ -97,7 +97,7 @@ public class MPPGTopBar : SlickUIBase {
                 }
                 else
                 {
-                    GUI.Label(rt, defaultLables[remainIndex].ToString(), labelStyle);
+                    GUI.Label(rt, defaultLables[remainIndex], labelStyle);
                 }
                 remainIndex++;
             }

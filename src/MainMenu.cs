@@ -197,8 +197,7 @@ public class MainMenu : SlickUIBase
 
     protected override void slickUIUpdate()
     {
-        float targetX;
-        targetX = menuState == MenuState.store? 0 : 720;
+        float targetX = menuState == MenuState.store? 0 : 720;
         
         // Step size is divided by the remaining distance, so the panel moves at about 3000 units
         // per unscaled second. Dividing deltaTime by timeScale keeps the slide going while the

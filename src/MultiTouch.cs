@@ -97,7 +97,7 @@ public class MultiTouch
 		touchID = MYtouchID;
 
 		// Updates are driven by the manager's static event until endTouch unsubscribes.
-		MultiTouchManager.touchUpdate += new MultiTouchManager.blankTouchManagerDel(update);
+		MultiTouchManager.touchUpdate += update;
 
 		touchDownPosition = position;
 		touchDownTime = Time.timeSinceLevelLoad;
@@ -129,7 +129,7 @@ public class MultiTouch
 		touchUpTime = Time.timeSinceLevelLoad;
 		touchUpPosition = position;
 
-		MultiTouchManager.touchUpdate -= new MultiTouchManager.blankTouchManagerDel(update);
+		MultiTouchManager.touchUpdate -= update;
 
 		//tap event
 		if(touchUp != null)

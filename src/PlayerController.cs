@@ -545,7 +545,7 @@ public class PlayerController : MonoBehaviour
 		
 		
 		
-		HookableColliderRaycastHitPair[] hookableColliderRaycastHitPairs = new HookableColliderRaycastHitPair[]{};
+		HookableColliderRaycastHitPair[] hookableColliderRaycastHitPairs;
 		if (HookableCollider.raycast(new Ray(transform.position, direction), out hookableColliderRaycastHitPairs, ropeConnectDistance))
 		{
 			Vector3 point = Vector3.zero;
@@ -706,7 +706,7 @@ public class PlayerController : MonoBehaviour
 		// The clone shares this parent, so it stays alive after this object is destroyed.
 		respawned.SetActive(true);
 		respawned.GetComponent<PlayerController>().teamColor = _teamColor;
-		playerDesignator.spawnedPlayer = respawned.gameObject;
+		playerDesignator.spawnedPlayer = respawned;
 		respawned.GetComponentInChildren<PlayerInGameUI>().enquePopup(PopupData.create(displayedText, new Color(1f, .8745098f, 0f), .8f));
 	}
 	

@@ -581,11 +581,11 @@ public class RoundManager : MonoBehaviour {
 		// loading screen closes.
 		if(LevelManager.availableRounds == 1 && customRoundData.currentLevel != null && customRoundData.currentLevel.gameType != LevelData.GameMode.singlePlayer)
 		{
-			LoadingUI.loadingClosedResponse = new LoadingUI.BlankVoid(standardEndGame);
+			LoadingUI.loadingClosedResponse = standardEndGame;
 			LoadingUI.instance.callInAd(PopupAdBase.AdTypes.moreRounds);
 		}else if(roundEndCount % 5 == 0)
 		{
-			LoadingUI.loadingClosedResponse = new LoadingUI.BlankVoid(standardEndGame);
+			LoadingUI.loadingClosedResponse = standardEndGame;
 			LoadingUI.instance.callInAd();
 		}else{
 			standardEndGame();
@@ -632,11 +632,11 @@ public class RoundManager : MonoBehaviour {
 			if(customRoundData.gameType == LevelData.GameMode.singlePlayer)
 			{
 				LoadingUI.instance.callInAreYouSure("You won the single player!\nDo you want to share it with your friends?",
-				                                    new ButtonTextActionPair[]{new ButtonTextActionPair("Yes", new ButtonTextActionPair.blankVoid(new
+				                                    new ButtonTextActionPair[]{new ButtonTextActionPair("Yes", new
 				                                        FBShareAction("I Beat Single Player!",
 				"That's right! I beat the single player campaign. Bet you can't beat me in multiplayer! Let's go! Download the app and train up. You'll need practice to beat me!",
 				"ach_BeatSinglePlayer.png",
-			    new URLManager.blankVoid(gotoShell)).action)), new ButtonTextActionPair("No", new ButtonTextActionPair.blankVoid(gotoShell))});
+			    gotoShell).action), new ButtonTextActionPair("No", gotoShell)});
 			}else{
 				Application.LoadLevel("ShellUI");
 			}

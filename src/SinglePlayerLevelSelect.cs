@@ -301,7 +301,7 @@ public class SinglePlayerLevelSelect : SlickUIBase
 				GUI.DrawTexture(UIUtilities.transformRect(r, lockedRect), lockedSymbol);
 			}
 
-			string name = level.displayName.ToString();
+			string name = level.displayName;
 			
 			GUI.color = Color.black;
 			GUI.Label(buttonRect, name, buttonLabel);

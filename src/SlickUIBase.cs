@@ -26,8 +26,8 @@ public class SlickUIBase : UIBase {
 			if(currentState == SlickUIState.exiting || currentState == SlickUIState.off)
 				return tweenMethodsOffset(exitMethod);
 			if(currentState == SlickUIState.entering || currentState == SlickUIState.on)
-				return default(Vector2); //Vector2.zero
-			return default(Vector2); //Vector2.zero
+				return Vector2.zero;
+			return Vector2.zero;
 		}
 	}
 
@@ -43,7 +43,7 @@ public class SlickUIBase : UIBase {
 		case TweenMethods.top: return new Vector2(0,-tRect.yMax);
 		case TweenMethods.bottom: return new Vector2(0,tRect.height);
 		}
-		return default(Vector2); //Vector2.zero
+		return Vector2.zero;
 	}
 
 	protected SlickUIState currentState{ 

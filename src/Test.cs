@@ -8,7 +8,7 @@ public class Test : MonoBehaviour {
 		if (hovered != null)
 		{
 			// Picks a new random shade every frame while hovered, so the colour flickers.
-			GameUtilities.mouseOverAlphaObject.renderer.material.color = Color.white * Random.Range(.5f, 1f);
+			hovered.renderer.material.color = Color.white * Random.Range(.5f, 1f);
 		}
 	}
 }
