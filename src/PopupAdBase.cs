@@ -46,7 +46,7 @@ public class PopupAdBase : MonoBehaviour {
 	public bool isBought{
 		get{
 			// True once the advertised product or the unlock-all product has quantity above zero.
-			return GlobalData.instance.pidManager.getProductQuantity(pidAdvertised) > 0 || GlobalData.instance.pidManager.getProductQuantity(PIDManager.PIDEnum.unlockAll) > 0;
+			return GlobalData.instance.pidManager.owns(pidAdvertised);
 		}
 	}
 	
