@@ -52,8 +52,6 @@ public class TempLevelSelect : MonoBehaviour {
 	void OnLevelWasLoaded()
 	{
 		hide = true;
-		DontDestroyOnLoad(gameObject);
-		DontDestroyOnLoad(this);
 	}
 	
 	void Update()
